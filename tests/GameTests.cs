@@ -9,9 +9,8 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-/// <summary>Each test starts the example's first scene and drives it with the example's commands.</summary>
+/// <summary>Each test starts the example's first scene and drives it with the example's commands;
+/// they share the engine's state, so they run one at a time, as the tests of one class do.</summary>
 public class GameTests
 {
     string log;
