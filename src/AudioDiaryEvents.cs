@@ -62,8 +62,8 @@ public class AudioDiaryEvents : MonoBehaviour
     // OPEN DIARY //
     public void PlayOpenDiary()
     {
-        // A null clip array only skips the sound; the snapshot change below still runs.
-        if (openDiaryClips != null)
+        // A null or empty clip array only skips the sound; the snapshot change below still runs.
+        if (openDiaryClips != null && openDiaryClips.Length > 0)
         {
             AS_Diary.PlayOneShot(RandomClip(openDiaryClips), volumeOpenDiary);
         }
@@ -75,7 +75,7 @@ public class AudioDiaryEvents : MonoBehaviour
     // CLOSE DIARY //
     public void PlayCloseDiary()
     {
-        if (closeDiaryClips != null)
+        if (closeDiaryClips != null && closeDiaryClips.Length > 0)
         {
             AS_Diary.PlayOneShot(RandomClip(closeDiaryClips), volumeCloseDiary);
         }
@@ -86,7 +86,7 @@ public class AudioDiaryEvents : MonoBehaviour
     // TURN PAGE //
     public void PlayTurnPageDiary()
     {
-        if (turnPageClips != null)
+        if (turnPageClips != null && turnPageClips.Length > 0)
         {
             AS_Diary.PlayOneShot(RandomClip(turnPageClips), volumeTurnPageDiary);
         }
@@ -96,7 +96,7 @@ public class AudioDiaryEvents : MonoBehaviour
     //MARKER SELECTION //
     public void PlayMarkerSelectionDiary()
     {
-        if (markerSelectionClips != null)
+        if (markerSelectionClips != null && markerSelectionClips.Length > 0)
         {
             AS_Diary.PlayOneShot(RandomClip(markerSelectionClips), volumeMarkerSelDiary);
         }
@@ -105,7 +105,7 @@ public class AudioDiaryEvents : MonoBehaviour
     //CHARACTER SELECTION//
     public void PlayCharacterSelectionDiary()
     {
-        if (characterSelectionClips != null)
+        if (characterSelectionClips != null && characterSelectionClips.Length > 0)
         {
             AS_Diary.PlayOneShot(RandomClip(characterSelectionClips), volumeCharacterSelDiary);
         }
@@ -114,7 +114,7 @@ public class AudioDiaryEvents : MonoBehaviour
     // CLIC //
     public void PlayClicDiary()
     {
-        if (clicClips != null)
+        if (clicClips != null && clicClips.Length > 0)
         {
             AS_Diary.PlayOneShot(RandomClip(clicClips), volumeClicDiary);
         }
@@ -123,7 +123,7 @@ public class AudioDiaryEvents : MonoBehaviour
     // LETTERS //
     public void PlayLetterDiary()
     {
-        if (letterClips != null)
+        if (letterClips != null && letterClips.Length > 0)
         {
             AS_Diary.PlayOneShot(RandomClip(letterClips), volumeLetterDiary);
         }

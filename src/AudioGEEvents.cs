@@ -45,9 +45,9 @@ public class AudioGEEvents : MonoBehaviour
     // OPEN GEN DOOR //
     public void PlayOpenGenDoor()
     {
-        // A null array plays nothing; PlayOneShot does not stop sounds already playing, so rapid
-        // calls overlap.
-        if (openGenDoorClips != null)
+        // A null or empty array plays nothing; PlayOneShot does not stop sounds already playing, so
+        // rapid calls overlap.
+        if (openGenDoorClips != null && openGenDoorClips.Length > 0)
         {
             AS_GE.PlayOneShot(RandomClip(openGenDoorClips), volumeOpenGenDoor);
         }
@@ -56,7 +56,7 @@ public class AudioGEEvents : MonoBehaviour
     // CLOSE GEN DOOR //
     public void PlayCloseGenDoor()
     {
-        if (closeGenDoorClips != null)
+        if (closeGenDoorClips != null && closeGenDoorClips.Length > 0)
         {
             AS_GE.PlayOneShot(RandomClip(closeGenDoorClips), volumeCloseGenDoor);
         }
@@ -65,7 +65,7 @@ public class AudioGEEvents : MonoBehaviour
     // OPEN ENTRY DOOR //
     public void PlayOpenEntryDoor()
     {
-        if (openEntryDoorClips != null)
+        if (openEntryDoorClips != null && openEntryDoorClips.Length > 0)
         {
             AS_GE.PlayOneShot(RandomClip(openEntryDoorClips), volumeOpenEntryDoor);
         }
@@ -74,7 +74,7 @@ public class AudioGEEvents : MonoBehaviour
     // CLOSE ENTRY DOOR //
     public void PlayCloseEntryDoor()
     {
-        if (closeEntryDoorClips != null)
+        if (closeEntryDoorClips != null && closeEntryDoorClips.Length > 0)
         {
             AS_GE.PlayOneShot(RandomClip(closeEntryDoorClips), volumeCloseEntryDoor);
         }
@@ -83,7 +83,7 @@ public class AudioGEEvents : MonoBehaviour
     // INTERACTION //
     public void PlayInteraction()
     {
-        if (interactionClips != null)
+        if (interactionClips != null && interactionClips.Length > 0)
         {
             AS_GE.PlayOneShot(RandomClip(interactionClips), volumeInteraction);
         }
@@ -92,7 +92,7 @@ public class AudioGEEvents : MonoBehaviour
     // LETTER FOUND //
     public void PlayLetter()
     {
-        if (letterClips != null)
+        if (letterClips != null && letterClips.Length > 0)
         {
             AS_GE.PlayOneShot(RandomClip(letterClips), volumeLetter);
         }

@@ -50,7 +50,7 @@ public class AudioMenuEvents : MonoBehaviour
     // CLIC MENU //
     public void PlayClicMenu()
     {
-        if (clicMenuClips != null)
+        if (clicMenuClips != null && clicMenuClips.Length > 0)
         {
             AS_Menu.PlayOneShot(RandomClip(clicMenuClips), volumeClicMenu);
         }
@@ -59,7 +59,7 @@ public class AudioMenuEvents : MonoBehaviour
     // TRANSITION //
     public void PlayTransition()
     {
-        if (transitionClips != null)
+        if (transitionClips != null && transitionClips.Length > 0)
         {
             AS_Menu.PlayOneShot(RandomClip(transitionClips), volumeTransition);
         }
@@ -68,7 +68,7 @@ public class AudioMenuEvents : MonoBehaviour
     //SWIPE //
     public void PlaySwipe()
     {
-        if (swipeClips != null)
+        if (swipeClips != null && swipeClips.Length > 0)
         {
             AS_Menu.PlayOneShot(RandomClip(swipeClips), volumeSwipe);
         }

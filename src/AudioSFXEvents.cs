@@ -84,10 +84,10 @@ public class AudioSFXEvents : MonoBehaviour
     // HANG OUT PHONE //
     public void PlayHangOutPhone()
     {
-        // Every Play method follows the same rule: a null array plays nothing, otherwise one
-        // random clip is fired as a one-shot. One-shots stack on the same source instead of
+        // Every Play method follows the same rule: a null or empty array plays nothing, otherwise
+        // one random clip is fired as a one-shot. One-shots stack on the same source instead of
         // cutting each other off, so calling the same method twice quickly layers two clips.
-        if (SFX_HangOutPhone != null)
+        if (SFX_HangOutPhone != null && SFX_HangOutPhone.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_HangOutPhone), volumeHangOutPhone);
         }
@@ -96,7 +96,7 @@ public class AudioSFXEvents : MonoBehaviour
     // CHAIR DRAGGING //
     public void PlayChairDrag()
     {
-        if (SFX_ChairDrag != null)
+        if (SFX_ChairDrag != null && SFX_ChairDrag.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_ChairDrag), volumeChairDrag);
         }
@@ -105,7 +105,7 @@ public class AudioSFXEvents : MonoBehaviour
     // HELP LYDIA //
     public void PlayHelpLydia()
     {
-        if (SFX_HelpLydia != null)
+        if (SFX_HelpLydia != null && SFX_HelpLydia.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_HelpLydia), volumeHelpLydia);
         }
@@ -115,7 +115,7 @@ public class AudioSFXEvents : MonoBehaviour
     // CHIPS MANIPULATION //
     public void PlayChipsManipulation()
     {
-        if (SFX_ChipsManipulation != null)
+        if (SFX_ChipsManipulation != null && SFX_ChipsManipulation.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_ChipsManipulation), volumeChipsManipulation);
         }
@@ -125,7 +125,7 @@ public class AudioSFXEvents : MonoBehaviour
     // GET CHIPS //
     public void PlayTakeChips()
     {
-        if (SFX_TakeChips != null)
+        if (SFX_TakeChips != null && SFX_TakeChips.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_TakeChips), volumeTakeChips);
         }
@@ -133,7 +133,7 @@ public class AudioSFXEvents : MonoBehaviour
     // CHIPS OPEN //
     public void PlayChipsOpen()
     {
-        if (SFX_ChipsOpen != null)
+        if (SFX_ChipsOpen != null && SFX_ChipsOpen.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_ChipsOpen), volumeChipsOpen);
         }
@@ -141,7 +141,7 @@ public class AudioSFXEvents : MonoBehaviour
     // POUR CHIPS ON TO THE BOWL //
     public void PlayChipsBowl()
     {
-        if (SFX_ChipsBowl != null)
+        if (SFX_ChipsBowl != null && SFX_ChipsBowl.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_ChipsBowl), volumeChipsBowl);
         }
@@ -152,7 +152,7 @@ public class AudioSFXEvents : MonoBehaviour
     // BASKET OF BOTTLES //
     public void PlayBasketTake()
     {
-        if (SFX_BasketTake != null)
+        if (SFX_BasketTake != null && SFX_BasketTake.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_BasketTake), volumeBasketTake);
         }
@@ -160,7 +160,7 @@ public class AudioSFXEvents : MonoBehaviour
     // PICK BOTTLE //
     public void PlayPickBottle()
     {
-        if (SFX_PickBottle != null)
+        if (SFX_PickBottle != null && SFX_PickBottle.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_PickBottle), volumePickBottle);
         }
@@ -169,7 +169,7 @@ public class AudioSFXEvents : MonoBehaviour
     // CLAN SOME SPONGE FLOOR //
     public void PlaySpongeFLoor()
     {
-        if (SFX_SpongeFloor != null)
+        if (SFX_SpongeFloor != null && SFX_SpongeFloor.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_SpongeFloor), volumeSpongeFloor);
         }
@@ -178,7 +178,7 @@ public class AudioSFXEvents : MonoBehaviour
     // DROP BOTTLE ON DESK //
     public void PlayDropBottleDesk()
     {
-        if (SFX_DropBottleDesk != null)
+        if (SFX_DropBottleDesk != null && SFX_DropBottleDesk.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_DropBottleDesk), volumeDropBottleDesk);
         }
@@ -187,7 +187,7 @@ public class AudioSFXEvents : MonoBehaviour
     // SIT DOWN ON THE FLOOR //
     public void PlaySitFloor()
     {
-        if (SFX_SitFloor != null)
+        if (SFX_SitFloor != null && SFX_SitFloor.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_SitFloor), volumeSitFloor);
         }
@@ -196,7 +196,7 @@ public class AudioSFXEvents : MonoBehaviour
     // BREAKING BOTTLE //
     public void PlayBreakBottle()
     {
-        if (SFX_BreakBottle != null)
+        if (SFX_BreakBottle != null && SFX_BreakBottle.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_BreakBottle), volumeBreakBottle);
         }
@@ -206,7 +206,7 @@ public class AudioSFXEvents : MonoBehaviour
     // LOOK FOR GARLAND //
     public void PlayLookForGarland()
     {
-        if (SFX_LookForGarland != null)
+        if (SFX_LookForGarland != null && SFX_LookForGarland.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_LookForGarland), volumeLookForGarland);
         }
@@ -216,7 +216,7 @@ public class AudioSFXEvents : MonoBehaviour
     // TAKE BOWL //
     public void PlayTakeBowl()
     {
-        if (SFX_TakeBowl != null)
+        if (SFX_TakeBowl != null && SFX_TakeBowl.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_TakeBowl), volumeTakeBowl);
         }
@@ -226,7 +226,7 @@ public class AudioSFXEvents : MonoBehaviour
     // WINE BASKET ON DESK //
     public void PlayWineBasketOnTable()
     {
-        if (SFX_WineBasketOnTable != null)
+        if (SFX_WineBasketOnTable != null && SFX_WineBasketOnTable.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_WineBasketOnTable), volumeWineBasketOnTable);
         }
@@ -236,7 +236,7 @@ public class AudioSFXEvents : MonoBehaviour
     // WIPE GLASS FROM THE FLOOR //
     public void PlayWipeGlassOnFloor()
     {
-        if (SFX_WipeGlassOnFloor != null)
+        if (SFX_WipeGlassOnFloor != null && SFX_WipeGlassOnFloor.Length > 0)
         {
             AS_SFX.PlayOneShot(RandomClip(SFX_WipeGlassOnFloor), volumeWipeGlassOnFloor);
         }

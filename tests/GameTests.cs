@@ -90,13 +90,17 @@ public class GameTests
     }
 
     [Fact]
-    public void NullClipArrayPlaysNothingButTheSnapshotStillChanges()
+    public void NullOrEmptyClipArrayPlaysNothingButTheSnapshotStillChanges()
     {
         Do("load");
         typeof(AudioDiaryEvents).GetField("openDiaryClips", BindingFlags.Instance | BindingFlags.NonPublic)
             .SetValue(Object.FindObjectOfType<AudioDiaryEvents>(), null);
         Assert.Empty(Do("AudioDiaryEvents.PlayOpenDiary"));
         Assert.Equal("SS_OpenedDiary", Example.Mixer.snapshot.name);
+        typeof(AudioDiaryEvents).GetField("closeDiaryClips", BindingFlags.Instance | BindingFlags.NonPublic)
+            .SetValue(Object.FindObjectOfType<AudioDiaryEvents>(), new AudioClip[0]);
+        Assert.Empty(Do("AudioDiaryEvents.PlayCloseDiary"));
+        Assert.Equal("SS_ClosedDiary", Example.Mixer.snapshot.name);
     }
 
     [Fact]
