@@ -184,7 +184,7 @@ public static class Example
         return child;
     }
 
-    static void Set(object target, string field, object value) => target.GetType().GetField(field, Fields).SetValue(target, value);
+    public static void Set(object target, string field, object value) => target.GetType().GetField(field, Fields).SetValue(target, value);
 
     static T Sounds<T>(string name) where T : MonoBehaviour, new()
     {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Fungus;
 using UnityEngine;
 using UnityEngine.UI;
@@ -93,12 +92,11 @@ public class GameTests
     public void NullOrEmptyClipArrayPlaysNothingButTheSnapshotStillChanges()
     {
         Do("load");
-        typeof(AudioDiaryEvents).GetField("openDiaryClips", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(Object.FindObjectOfType<AudioDiaryEvents>(), null);
+        var diary = Object.FindObjectOfType<AudioDiaryEvents>();
+        Example.Set(diary, "openDiaryClips", null);
         Assert.Empty(Do("AudioDiaryEvents.PlayOpenDiary"));
         Assert.Equal("SS_OpenedDiary", Example.Mixer.snapshot.name);
-        typeof(AudioDiaryEvents).GetField("closeDiaryClips", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(Object.FindObjectOfType<AudioDiaryEvents>(), new AudioClip[0]);
+        Example.Set(diary, "closeDiaryClips", new AudioClip[0]);
         Assert.Empty(Do("AudioDiaryEvents.PlayCloseDiary"));
         Assert.Equal("SS_ClosedDiary", Example.Mixer.snapshot.name);
     }
