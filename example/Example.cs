@@ -186,13 +186,11 @@ public static class Example
 
     public static void Set(object target, string field, object value) => target.GetType().GetField(field, Fields).SetValue(target, value);
 
-    static T Sounds<T>(string name) where T : MonoBehaviour, new()
+    static void Sounds<T>(string name) where T : MonoBehaviour, new()
     {
         var sounds = new GameObject(name);
         sounds.AddComponent<AudioSource>();
-        var events = sounds.AddComponent<T>();
-        Fill(events);
-        return events;
+        Fill(sounds.AddComponent<T>());
     }
 
     /// <summary>Each clip field gets a clip named after it (an array, two), each snapshot one of the
